@@ -1,0 +1,20 @@
+using System.Threading;
+using System.Threading.Tasks;
+using SELRIZA.ApiClient;
+using SELRIZA.ApiClient.Models.Requests;
+using SELRIZA.ApiClient.Models.Responses;
+
+namespace SELRIZA.Utils.OAuth2.Helpers
+{
+    public class GoogleSignUpHelper : GoogleHelper
+    {
+        public GoogleSignUpHelper(Client client, ILoginTracker tracker) : base(client, tracker)
+        {
+        }
+
+        protected override async Task<OperationResult<ApiSocialStoreResponse>> ApiMethodAsync(ApiSocialStoreRequest args)
+        {
+            return await _apiClient.ApiSocialRegisterAsync(args, new CancellationToken()).ConfigureAwait(true);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace SELRIZA.ApiClient.Models.Responses
+{
+    /// <summary>
+    /// Link and Data are raw tokens because their shape varies.
+    /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
+    public class ApiCreatePaddleUrlResponse
+    {
+        [JsonProperty("msg")]
+        public string Msg { get; set; }
+
+        [JsonProperty("link")]
+        public JToken Link { get; set; }
+
+        [JsonProperty("type")]
+        public string Type { get; set; }
+
+        [JsonProperty("data")]
+        public JToken Data { get; set; }
+
+        /// <summary>
+        /// Check this alongside Type when handling the reply.
+        /// </summary>
+        [JsonProperty("error_code")]
+        public string ErrorCode { get; set; }
+    }
+}

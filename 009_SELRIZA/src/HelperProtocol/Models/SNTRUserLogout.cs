@@ -1,0 +1,4 @@
+namespace SELRIZA.HelperProtocol.Models
+{
+    public class SNTRUserLogout : IProtocolModel { }
+}

@@ -1,0 +1,15 @@
+namespace SELRIZA.InstallScriptsHelpers
+{
+    public static class ScriptArgsHelper
+    {
+        public static bool IsUninstall(string[] args)
+        {
+            foreach(var arg in args)
+            {
+                if (arg == "/uninstall")
+                    return true;
+            }
+            return false;
+        }
+    }
+}
