@@ -9,6 +9,7 @@ namespace SELRIZA.DnsService
         Cloudflare,
         Google,
         Quad9,
-        OpenDNS
+        OpenDNS,
+        AdBlocking
     }
 }
