@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace SELRIZA.Tests
+{
+    /// <summary>
+    /// Plays the API on loopback: answers one request with a fixed status and JSON, and keeps
+    /// what the request carried.
+    /// </summary>
+    public sealed class TestApiServer : IDisposable
+    {
+        private readonly HttpListener listener = new HttpListener();
+
+        public TestApiServer(int status, string json)
+        {
+            Address = FreeAddress();
+            listener.Prefixes.Add(Address);
+            listener.Start();
+            Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                Path = context.Request.Url.AbsolutePath;
+                Authorization = context.Request.Headers["Authorization"];
+                using (var reader = new StreamReader(context.Request.InputStream))
+                {
+                    Body = reader.ReadToEnd();
+                }
+                var bytes = Encoding.UTF8.GetBytes(json);
+                context.Response.StatusCode = status;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            });
+        }
+
+        public string Address { get; }
+        public string Path { get; private set; }
+        public string Authorization { get; private set; }
+        public string Body { get; private set; }
+
+        /// <summary>
+        /// A loopback address that nothing listens on.
+        /// </summary>
+        public static string FreeAddress()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return $"http://127.0.0.1:{port}/";
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
+    }
+}
