@@ -12,7 +12,8 @@ namespace SELRIZA.Logger
 	{
 		Info,
 		Debug,
-		Error
+		Error,
+		DebugError
 	}
 
 	/// <summary>
@@ -69,10 +70,7 @@ namespace SELRIZA.Logger
 			}
 		}
 
-		/// <summary>
-		/// The compiler fills callerLineNumber, so logType has to be passed by name.
-		/// </summary>
-		public static void Log(string data, [CallerLineNumber] int callerLineNumber = 0, LogType logType = LogType.Info)
+		public static void Log(string data, LogType logType = LogType.Info, [CallerLineNumber] int callerLineNumber = 0)
 		{
 			var contract = new LogItem()
 			{
