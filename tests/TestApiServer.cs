@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using SELRIZA.Utils;
 
 namespace SELRIZA.Tests
 {
@@ -46,11 +46,7 @@ namespace SELRIZA.Tests
         /// </summary>
         public static string FreeAddress()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return $"http://127.0.0.1:{port}/";
+            return $"http://127.0.0.1:{HttpListenerHelper.GetRandomUnusedPort()}/";
         }
 
         public void Dispose()
