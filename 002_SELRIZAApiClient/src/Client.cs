@@ -17,7 +17,7 @@ namespace SELRIZA.ApiClient
     /// </summary>
     public class Client
     {
-        public const string DefaultBaseAddress = "https://vpnservice.example/";
+        private const string DefaultBaseAddress = "https://vpnservice.example/";
 
         private static readonly HttpClient HttpClient = new HttpClient();
 
