@@ -21,13 +21,14 @@ namespace SELRIZA.Tests
         [Fact]
         public async Task LoadsThePlansAsSubscriptions_WithTheUsersTokens()
         {
-            using (var server = new TestApiServer(200, "{\"data\":[{\"uuid\":\"monthly\"},{\"uuid\":\"yearly\"}]}"))
+            using (var server = new TestApiServer(200, "{\"data\":[{\"uuid\":\"monthly\"},{\"uuid\":\"yearly\"}]}", held: true))
             {
                 Client.BaseAddress = server.Address;
                 var loaded = new TaskCompletionSource<bool>();
 
                 var viewModel = new SubscriptionsPopupViewModel();
                 viewModel.PropertyChanged += (s, e) => loaded.TrySetResult(true);
+                server.Release();
                 Assert.Same(loaded.Task, await Task.WhenAny(loaded.Task, Task.Delay(5000)));
 
                 Assert.Equal(new[] { "monthly", "yearly" }, viewModel.Subscriptions.Select(plan => plan.Uuid));
@@ -39,13 +40,14 @@ namespace SELRIZA.Tests
         [Fact]
         public async Task FailedCall_RaisesCloseRequestWithTheFailedResult()
         {
-            using (var server = new TestApiServer(401, "{\"msg\":\"Token expired\"}"))
+            using (var server = new TestApiServer(401, "{\"msg\":\"Token expired\"}", held: true))
             {
                 Client.BaseAddress = server.Address;
                 var closed = new TaskCompletionSource<OperationResultEventArgs>();
 
                 var viewModel = new SubscriptionsPopupViewModel();
                 viewModel.CloseRequest += (s, e) => closed.TrySetResult((OperationResultEventArgs)e);
+                server.Release();
                 Assert.Same(closed.Task, await Task.WhenAny(closed.Task, Task.Delay(5000)));
 
                 var result = (await closed.Task).Result;

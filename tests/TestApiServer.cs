@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using SELRIZA.Utils;
 
@@ -9,14 +10,16 @@ namespace SELRIZA.Tests
 {
     /// <summary>
     /// Plays the API on loopback: answers one request with a fixed status and JSON, and keeps
-    /// what the request carried.
+    /// what the request carried. A held server answers only after Release.
     /// </summary>
     public sealed class TestApiServer : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
+        private readonly ManualResetEventSlim released;
 
-        public TestApiServer(int status, string json)
+        public TestApiServer(int status, string json, bool held = false)
         {
+            released = new ManualResetEventSlim(!held);
             Address = FreeAddress();
             listener.Prefixes.Add(Address);
             listener.Start();
@@ -29,6 +32,7 @@ namespace SELRIZA.Tests
                 {
                     Body = reader.ReadToEnd();
                 }
+                released.Wait();
                 var bytes = Encoding.UTF8.GetBytes(json);
                 context.Response.StatusCode = status;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -40,6 +44,11 @@ namespace SELRIZA.Tests
         public string Path { get; private set; }
         public string Authorization { get; private set; }
         public string Body { get; private set; }
+
+        public void Release()
+        {
+            released.Set();
+        }
 
         /// <summary>
         /// A loopback address that nothing listens on.
