@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Resources;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -73,7 +74,9 @@ namespace SELRIZA.Tests
         {
             var listener = StartHelperServiceListener();
             var received = Task.Run(() => ReceiveFramedMessage<PostProtocolMessage>(listener));
-            var selriza = StartLingeringSelriza();
+            var selriza = StartLingeringSelriza("60");
+            // Still there at the tenth check, gone on its own before the kill a second later.
+            var leaving = StartLingeringSelriza("9.5");
 
             RunMain(PostInstallAssembly, "/uninstall");
 
@@ -81,6 +84,7 @@ namespace SELRIZA.Tests
             Assert.Equal(PostMsgType.APP_CONNECTED, message.Type);
             Assert.False(JObject.Parse(message.Payload).Value<bool>("IsSelrizaApplication"));
             Assert.True(selriza.WaitForExit(5000));
+            Assert.Equal(0, leaving.ExitCode);
             Assert.Equal(GetValue(AppKey, "Installs"), installs);
         }
 
@@ -119,6 +123,33 @@ namespace SELRIZA.Tests
             Assert.Equal("not a guid", GetValue(CryptographyKey, "MachineGuid"));
         }
 
+        [Fact]
+        public void ProtocolAdapter_ReadsAMessageWhoseLengthArrivesInPieces()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var sender = new TcpClient())
+            {
+                sender.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                var adapter = new PostInstall::SELRIZA.HelperProtocol.ProtocolAdapter(listener.AcceptSocket());
+                var received = new TaskCompletionSource<PostProtocolMessage>();
+                adapter.OnMessageReceived += message => received.TrySetResult(message);
+                adapter.Start();
+                var json = Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(new PostProtocolMessage { Type = PostMsgType.APP_CONNECTED, Payload = "{}" }));
+                var length = BitConverter.GetBytes(json.Length);
+
+                sender.Client.Send(length, 0, 2, SocketFlags.None);
+                Thread.Sleep(200);
+                sender.Client.Send(length, 2, 2, SocketFlags.None);
+                sender.Client.Send(json);
+
+                Assert.True(received.Task.Wait(5000));
+                Assert.Equal(PostMsgType.APP_CONNECTED, received.Task.Result.Type);
+                adapter.Stop();
+            }
+            listener.Stop();
+        }
+
         private static void RunMain(Assembly program, params string[] args)
         {
             program.EntryPoint.Invoke(null, new object[] { args });
@@ -150,14 +181,15 @@ namespace SELRIZA.Tests
         }
 
         /// <summary>
-        /// A native process named SELRIZA that does not close when asked.
+        /// A native process named SELRIZA that does not close when asked, and ends after the given
+        /// seconds.
         /// </summary>
-        private static Process StartLingeringSelriza()
+        private static Process StartLingeringSelriza(string seconds)
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "SELRIZA");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.Copy("/bin/sleep", path);
-            return Process.Start(path, "60");
+            return Process.Start(path, seconds);
         }
 
         private static object GetValue(string key, string name)

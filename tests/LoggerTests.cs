@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using SELRIZA.Core;
 using SELRIZA.Logger;
@@ -74,6 +75,26 @@ namespace SELRIZA.Tests
             Assert.Equal("newest", logs[4].Data);
         }
 
+        [Fact]
+        public void Write_KeepsEachFilesRecords_WhenWritersForTwoFilesWait()
+        {
+            var logger = typeof(LoggerFacade).Assembly.GetType("SELRIZA.Logger.Logger");
+            var semaphore = LoggingSemaphore();
+            semaphore.Wait();
+            foreach (var (file, data) in new[] { ("selriza.log.gz", "mine"), ("other.log.gz", "other") })
+            {
+                logger.GetMethod("Write").Invoke(null, new object[] { file, JsonConvert.SerializeObject(new LogItem { Data = data }) });
+            }
+            semaphore.Release();
+            WaitForWrite();
+            WaitForWrite();
+
+            var other = ((Task<string>)logger.GetMethod("ReadAsStringAsync").Invoke(null, new object[] { "Selriza_v3\\other.log.gz" })).Result;
+            LoggerFacade.RemoveLog("Selriza_v3\\other.log.gz");
+            Assert.Equal(new[] { "mine" }, ReadLogs().Select(log => log.Data));
+            Assert.Equal("other", JsonConvert.DeserializeObject<LogItem[]>(other).Single().Data);
+        }
+
         private static string RandomText(int length)
         {
             var bytes = new byte[length * 3 / 4];
@@ -95,10 +116,15 @@ namespace SELRIZA.Tests
         /// </summary>
         private static void WaitForWrite()
         {
-            var semaphore = (SemaphoreSlim)typeof(LoggerFacade).Assembly.GetType("SELRIZA.Logger.Logger")
-                .GetField("LoggingSemaphore", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var semaphore = LoggingSemaphore();
             semaphore.Wait();
             semaphore.Release();
+        }
+
+        private static SemaphoreSlim LoggingSemaphore()
+        {
+            return (SemaphoreSlim)typeof(LoggerFacade).Assembly.GetType("SELRIZA.Logger.Logger")
+                .GetField("LoggingSemaphore", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
     }
 }

@@ -15,8 +15,19 @@ namespace SELRIZA.Launcher
 
             // Skipped entirely when any argument is exactly "-ignore-check", so the launch always
             // happens. Only a running SELRIZA.exe whose path is exactly this folder's copy
-            // counts; a case-different path is not a match.
-            if (args.All(arg => arg != "-ignore-check") && processes.Any(process => process?.MainModule?.FileName == dir + "\\SELRIZA.exe"))
+            // counts; a case-different path is not a match, nor is a process whose module can't
+            // be read (exited, elevated or of another bitness).
+            if (args.All(arg => arg != "-ignore-check") && processes.Any(process =>
+            {
+                try
+                {
+                    return process?.MainModule?.FileName == dir + "\\SELRIZA.exe";
+                }
+                catch (Exception ex) when (ex is System.ComponentModel.Win32Exception || ex is InvalidOperationException)
+                {
+                    return false;
+                }
+            }))
             {
                 Console.WriteLine(dir + "\\SELRIZA.exe");
             }

@@ -16,7 +16,7 @@ namespace SELRIZA.Logger
 	internal class Logger : IDisposable
 	{
 		private static readonly SemaphoreSlim LoggingSemaphore = new(1, 1);
-		private static readonly ConcurrentQueue<string> DataQueue = new();
+		private static readonly ConcurrentDictionary<string, ConcurrentQueue<string>> DataQueues = new();
 		/// <summary>
 		/// 2 MB (2 * 1024 * 1024), compared against the compressed file length.
 		/// </summary>
@@ -103,21 +103,22 @@ namespace SELRIZA.Logger
 		}
 
 		/// <summary>
-		/// Callers cannot await this. One writer at a time drains the shared queue, including
-		/// records other callers added while it held the semaphore.
+		/// Callers cannot await this. One writer at a time drains the file's queue, including
+		/// records other callers added to it while it held the semaphore.
 		/// </summary>
 		public static async void Write(string fileName, string data)
 		{
 			if (!PreferencesSettings.Current.IsLoggingEnabled)
 				return;
 
-			DataQueue.Enqueue(data);
+			ConcurrentQueue<string> dataQueue = DataQueues.GetOrAdd(fileName, _ => new ConcurrentQueue<string>());
+			dataQueue.Enqueue(data);
 
 			await LoggingSemaphore.WaitAsync();
 			try
 			{
 				using Logger logger = new(fileName);
-				while (DataQueue.TryDequeue(out string logRecord))
+				while (dataQueue.TryDequeue(out string logRecord))
 				{
 					await logger.WriteData(logRecord);
 				}

@@ -8,6 +8,7 @@ namespace SELRIZA.ApiClient.Manager
     public class NetworkManager
     {
         static NetworkManager instance;
+        static readonly object instanceLock = new object();
 
         readonly NetworkStatusChecker checker;
         readonly NetworkInitializer initializer;
@@ -15,16 +16,19 @@ namespace SELRIZA.ApiClient.Manager
         private readonly List<BackgroundRunner> runners;
 
         /// <summary>
-        /// Lazy singleton with no locking. Concurrent first calls could create two instances, each
-        /// with its own checker thread.
+        /// Lazy singleton, created under a lock so that concurrent first calls share one instance
+        /// and its checker thread.
         /// </summary>
         public static NetworkManager Current
         {
             get
             {
-                if (instance == null)
+                lock (instanceLock)
                 {
-                    instance = new NetworkManager();
+                    if (instance == null)
+                    {
+                        instance = new NetworkManager();
+                    }
                 }
 
                 return instance;

@@ -254,13 +254,13 @@ namespace SELRIZA.ApiClient.Manager
 
         private async Task<bool> CreateCheckUrlTask(string url)
         {
-            var client = new HttpClient
+            using var client = new HttpClient
             {
                 Timeout = TimeSpan.FromSeconds(SelrizaConfig.NetworkCheckTimeout)
             };
 
 
-            var message = new HttpRequestMessage
+            using var message = new HttpRequestMessage
             {
                 RequestUri = new Uri(url),
                 Method = HttpMethod.Head
@@ -280,7 +280,7 @@ namespace SELRIZA.ApiClient.Manager
             {
                 // Any response, error statuses included, counts as being online. Only exceptions
                 // count as failure.
-                await client.SendAsync(message, cancelSource.Token);
+                using var response = await client.SendAsync(message, cancelSource.Token);
                 return true;
             }
             catch
@@ -305,7 +305,7 @@ namespace SELRIZA.ApiClient.Manager
                 return false;
             }
 
-            var ping = new Ping();
+            using var ping = new Ping();
             var startTime = DateTimeOffset.Now.ToUnixTimeMilliseconds();
 
             try

@@ -93,7 +93,8 @@ namespace SELRIZA.HelperProtocol
         {
             try
             {
-                var json = JsonConvert.SerializeObject(message);
+                // Non-ASCII characters are sent as JSON escapes, so the ASCII bytes keep them.
+                var json = JsonConvert.SerializeObject(message, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii });
                 var length = json.Length;
                 var data = new byte[length + 4];
                 var lengthBytes = BitConverter.GetBytes(length);
@@ -192,12 +193,18 @@ namespace SELRIZA.HelperProtocol
         private int GetMessageLength()
         {
             var lengthBytes = new byte[4];
-            var received = socket.Receive(lengthBytes, 0, 4, SocketFlags.None);
-            if (received == 0)
+            // The header may arrive in pieces, so receiving goes on until all four bytes are in.
+            var received = 0;
+            while (received < 4)
             {
-                throw new SocketException();
+                var count = socket.Receive(lengthBytes, received, 4 - received, SocketFlags.None);
+                if (count == 0)
+                {
+                    throw new SocketException();
+                }
+                received += count;
             }
-            return received != 4 ? 0 : BitConverter.ToInt32(lengthBytes, 0);
+            return BitConverter.ToInt32(lengthBytes, 0);
         }
     }
 }

@@ -30,6 +30,7 @@ namespace SELRIZA.InstallScriptsHelpers
             catch (SocketException)
             {
                 //Socket failed
+                socket?.Dispose();
                 return false;
             }
             adapter = new ProtocolAdapter(socket);

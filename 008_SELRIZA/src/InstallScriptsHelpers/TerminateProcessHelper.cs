@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -27,18 +29,33 @@ namespace SELRIZA.InstallScriptsHelpers
             }
             foreach (Process process in processes)
             {
-                process.Kill();
+                try
+                {
+                    process.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                    // It exited on its own after the last check.
+                }
             }
         }
 
         private static void GetSelrizaProcesses(List<Process> processes)
         {
+            processes.ForEach(process => process.Dispose());
             processes.Clear();
             foreach (var p in Process.GetProcessesByName("SELRIZA"))
             {
-                if (p.MainModule.FileVersionInfo.InternalName != "setup")
+                try
                 {
-                    processes.Add(p);
+                    if (p.MainModule.FileVersionInfo.InternalName != "setup")
+                    {
+                        processes.Add(p);
+                    }
+                }
+                catch (Exception ex) when (ex is Win32Exception || ex is InvalidOperationException)
+                {
+                    // It has exited, or this helper may not read it, so it can't be closed either.
                 }
             }
         }

@@ -71,7 +71,8 @@ namespace SELRIZA.HelperProtocol
         {
             try
             {
-                string jsonString = JsonConvert.SerializeObject(message);
+                // Non-ASCII characters are sent as JSON escapes, so the ASCII bytes keep them.
+                string jsonString = JsonConvert.SerializeObject(message, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii });
                 byte[] message_bytes = Encoding.ASCII.GetBytes(jsonString);
                 int message_len = jsonString.Length;
                 byte[] message_len_bytes = BitConverter.GetBytes(message_len);
@@ -178,15 +179,16 @@ namespace SELRIZA.HelperProtocol
         {
             byte[] buf = new byte[4];
 
-            int rc = socket.Receive(buf, 0, 4, SocketFlags.None);
-
-            if (rc == 0)
+            // The header may arrive in pieces, so receiving goes on until all four bytes are in.
+            int rc = 0;
+            while (rc < 4)
             {
-                throw new SocketException();
-            }
-            if (rc != 4)
-            {
-                return 0;
+                int read = socket.Receive(buf, rc, 4 - rc, SocketFlags.None);
+                if (read == 0)
+                {
+                    throw new SocketException();
+                }
+                rc += read;
             }
 
             return BitConverter.ToInt32(buf, 0);

@@ -25,6 +25,7 @@ namespace SELRIZA.InstallScriptsHelpers
             }
             catch (SocketException)
             {
+                socket?.Dispose();
                 return false;
             }
 

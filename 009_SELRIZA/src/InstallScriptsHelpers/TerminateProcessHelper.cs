@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -30,20 +31,35 @@ namespace SELRIZA.InstallScriptsHelpers
             
             foreach (var process in processes)  //then kill what keeps on living
             {
-                process.Kill();
+                try
+                {
+                    process.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                    // It exited on its own after the last check.
+                }
             }
         }
 
         private static void GetSelrizaProcesses(List<Process> processes)
         {
+            processes.ForEach(process => process.Dispose());
             processes.Clear();
             var selrizaProcesses = Process.GetProcessesByName("SELRIZA");
             foreach(var process in selrizaProcesses)
             {
-                if (process.MainModule.FileVersionInfo.InternalName == "setup")
-                    continue;
-                else
-                    processes.Add(process);
+                try
+                {
+                    if (process.MainModule.FileVersionInfo.InternalName == "setup")
+                        continue;
+                    else
+                        processes.Add(process);
+                }
+                catch (Exception ex) when (ex is Win32Exception || ex is InvalidOperationException)
+                {
+                    // It has exited, or this helper may not read it, so it can't be closed either.
+                }
             }
         }
     }

@@ -46,8 +46,9 @@ namespace SELRIZA.Utils
         {
             // Get target object
             object targetObject = (serviceProvider as IProvideValueTarget)?.TargetObject;
-            // A target whose type is named SharedDp is returned as is, without building a binding.
-            if (targetObject.GetType().Name == "SharedDp") return targetObject;
+            // Inside a template the target is a SharedDp: the extension itself is returned, so it is
+            // provided again for each element the template builds.
+            if (targetObject.GetType().Name == "SharedDp") return this;
 
             // Get resource manager
             string baseName = this.GetResourceManager(targetObject)?.BaseName ?? string.Empty;

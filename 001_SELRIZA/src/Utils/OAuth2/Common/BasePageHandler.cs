@@ -22,8 +22,18 @@ namespace SELRIZA.Utils.OAuth2.Common
 
         protected async Task<NameValueCollection> HandleRequestImpl()
         {
-            Process.Start(request.AuthorizationRequestUri);
-            var context = await listener.GetContextAsync();
+            HttpListenerContext context;
+            try
+            {
+                Process.Start(request.AuthorizationRequestUri);
+                context = await listener.GetContextAsync();
+            }
+            catch
+            {
+                // Frees the listen address for the next sign-in.
+                listener.Stop();
+                throw;
+            }
 
             string data = "<html><head><meta http-equiv=\"refresh\" content=\"0; url=https://vpnservice.example\"></head><body></body></html>";
             byte[] buffer = Encoding.UTF8.GetBytes(data);
