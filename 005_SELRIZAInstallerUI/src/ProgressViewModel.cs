@@ -4,7 +4,7 @@ using System.Windows;
 using WinFormMessageBox = System.Windows.Forms.MessageBox;
 using WinFormMessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using WinFormMessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
-using WinFormMessageBoxResult = System.Windows.Forms.MessageBoxButtons;
+using WinFormMessageBoxResult = System.Windows.Forms.DialogResult;
 using System.Security.Principal;
 using System.Security.AccessControl;
 

@@ -26,8 +26,8 @@ namespace SELRIZA.Views
                 Close();
                 // The cast assumes every close request from the view model carries an
                 // OperationResultEventArgs whose Result has a non-null Exception.
-                var arg1 = ((OperationResultEventArgs)e).Result;
-                ErrorOccurred?.Invoke(arg1.Exception.Message);
+                var result = ((OperationResultEventArgs)e).Result;
+                ErrorOccurred?.Invoke(result.Exception.Message);
             };
         }
 

@@ -27,10 +27,10 @@ namespace SELRIZA.Logger.Models
                     "ProductName",
                     null);
 
-                string processor = Environment.OSVersion.VersionString;
+                string osVersion = Environment.OSVersion.VersionString;
                 bool is64Bit = Environment.Is64BitOperatingSystem;
                 // Ends in "(x64);" or "(x32);".
-                return $"OS: {productName}; Version: {processor} (x{(is64Bit ? 64 : 32)});";
+                return $"OS: {productName}; Version: {osVersion} (x{(is64Bit ? 64 : 32)});";
             }
         }
 

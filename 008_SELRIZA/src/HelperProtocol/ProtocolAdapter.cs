@@ -154,8 +154,7 @@ namespace SELRIZA.HelperProtocol
                             var jsonMessage = JsonConvert.DeserializeObject<ProtocolMessage>(Encoding.ASCII.GetString(jsonBytes, 0, jsonBytes.Length));
                             if (jsonMessage != null)
                             {
-                                var msg = jsonMessage;
-                                OnMessageReceived?.Invoke(msg);
+                                OnMessageReceived?.Invoke(jsonMessage);
                             }
                         }
                     }

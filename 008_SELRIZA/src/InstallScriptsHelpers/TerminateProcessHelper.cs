@@ -18,7 +18,7 @@ namespace SELRIZA.InstallScriptsHelpers
                 client.Disconnect();
             }
             List<Process> processes = new List<Process>();
-            for (int _ = 0; _ < 10; _++)
+            for (int i = 0; i < 10; i++)
             {
                 GetSelrizaProcesses(processes);
                 if (processes.Count() == 0)

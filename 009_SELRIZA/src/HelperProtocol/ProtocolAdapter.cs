@@ -138,8 +138,7 @@ namespace SELRIZA.HelperProtocol
                             ProtocolMessage message = JsonConvert.DeserializeObject<ProtocolMessage>(jsonString);
                             if (message != null)
                             {
-                                ProtocolMessage tempMsg = message;
-                                OnMessageReceived?.Invoke(tempMsg);
+                                OnMessageReceived?.Invoke(message);
                             }
                         }
                     }
@@ -180,15 +179,15 @@ namespace SELRIZA.HelperProtocol
             byte[] buf = new byte[4];
 
             // The header may arrive in pieces, so receiving goes on until all four bytes are in.
-            int rc = 0;
-            while (rc < 4)
+            int received = 0;
+            while (received < 4)
             {
-                int read = socket.Receive(buf, rc, 4 - rc, SocketFlags.None);
+                int read = socket.Receive(buf, received, 4 - received, SocketFlags.None);
                 if (read == 0)
                 {
                     throw new SocketException();
                 }
-                rc += read;
+                received += read;
             }
 
             return BitConverter.ToInt32(buf, 0);

@@ -12,8 +12,7 @@ namespace SELRIZA.InstallScriptsHelpers
         public static void TerminateSelriza()
         {
             var client = new HelperServiceClientLight();
-            var result = client.Connect();
-            if (result)
+            if (client.Connect())
             {
                 client.TerminateProgramInstance();
                 client.Disconnect();

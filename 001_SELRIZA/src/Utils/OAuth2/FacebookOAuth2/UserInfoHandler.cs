@@ -30,8 +30,6 @@ namespace SELRIZA.Utils.OAuth2.FacebookOAuth2
                 token.Name = userInfo.Name;
                 token.Email = userInfo.Email;
             }
-
-            return;
         }
 
         private static Stream CreateRequestBody(string token)
@@ -48,8 +46,7 @@ namespace SELRIZA.Utils.OAuth2.FacebookOAuth2
                 ExpiresIn = 5183946 //~2 month, https://developers.facebook.com/docs/facebook-login/reauthentication/
             };
 
-            var requestStream = Common.Utils.Serialize(userInfoRequest);
-            return requestStream;
+            return Common.Utils.Serialize(userInfoRequest);
         }
     }
 }
