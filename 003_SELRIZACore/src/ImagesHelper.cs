@@ -19,9 +19,7 @@ namespace SELRIZA.Core
             using (var store = StorageHelper.GetStore())
             {
                 store.CreateDirectory(StorageHelper.Root);
-                // The literal must stay equal to Root plus ImageDir, or GetPath points into a
-                // folder that was never created.
-                store.CreateDirectory("Selriza_v3/Images");
+                store.CreateDirectory($"{StorageHelper.Root}/{ImageDir}");
             }
         }
 

@@ -28,13 +28,13 @@ namespace SELRIZA.Logger
 		{
 			FileName = path;
 			isoStorage = StorageHelper.GetStore();
-			isoStorage.CreateDirectory("Selriza_v3");
+			isoStorage.CreateDirectory(StorageHelper.Root);
 		}
 
 		public async Task WriteData(string data)
 		{
 			// Must match the path LoggerFacade.GetFileName builds.
-			string logFileName = "Selriza_v3\\" + FileName;
+			string logFileName = StorageHelper.Root + "\\" + FileName;
 			string tmpFileName = logFileName + ".tmp";
 			bool logExists = isoStorage.FileExists(logFileName);
 			// An existing log is rewritten into a .tmp file that replaces it afterwards; a new log

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using SELRIZA.Core;
 using SELRIZA.Logger.Models;
 
 namespace SELRIZA.Logger
@@ -114,7 +115,7 @@ namespace SELRIZA.Logger
 		/// </summary>
 		public static string GetFileName()
 		{
-			return "Selriza_v3\\" + FileName;
+			return StorageHelper.Root + "\\" + FileName;
 		}
 
 		public static async Task<string> ReadLogsAsync()

@@ -49,11 +49,11 @@ namespace SELRIZA.DnsService.DNSProtocol
             Name = string.Join(".", nameParts);
             // Only A and AAAA are mapped. Any other type leaves Type at its default,
             // NOT_SUPPORTED.
-            if (typeInt == 0x0001)
+            if (typeInt == (int)RecordType.A)
             {
                 Type = RecordType.A;
             }
-            else if(typeInt == 0x001C)
+            else if(typeInt == (int)RecordType.AAAA)
             {
                 Type = RecordType.AAAA;
             }
